@@ -135,12 +135,17 @@ public static class RewardGenerator
             // reset it. First() picks the same common each time for a given set.
             var randomSet = deckSets.ElementAt(rng.NextInt(0, deckSets.Count));
 
-            rewards[0] = CardLibrary.Create(
-                CardLibrary.GetBySet(randomSet)
+            var common = CardLibrary.GetBySet(randomSet)
                     .Where(c => c.Rarity == CardRarity.Common)
                     .First()
-                    .ID
-            );
+                    .ID;
+
+            // A common already drawn into slot 1 or 2 gives its place to the replaced card, so
+            // the offer stays three different cards.
+            int drawn = rewards.FindIndex(c => c.ID == common);
+            if (drawn > 0) rewards[drawn] = rewards[0];
+
+            rewards[0] = CardLibrary.Create(common);
         }
        
         return rewards;
